@@ -128,13 +128,13 @@ namespace Syrofen.Water.Darwin.Designer.Engine.Cost.Tests
 			{
 				reader.BaseStream.Seek(8, SeekOrigin.Begin);
 				int size = reader.ReadInt32(), groupCount = reader.ReadInt32(), pipeCount = reader.ReadInt32();
-				reader.BaseStream.Seek(64, SeekOrigin.Begin);
+				reader.BaseStream.Seek(64, SeekOrigin.Begin);		// the solutions summary's cost, after 15 ints and its id
 				lines.Add(Line(size, reader.BaseStream.Length, groupCount, pipeCount, reader.ReadSingle()));
-				reader.BaseStream.Seek(100, SeekOrigin.Begin);
+				reader.BaseStream.Seek(100, SeekOrigin.Begin);		// the first pipe group, after the summary and the solution
 				for (int i = 0; i < groupCount; i++)
 				{
 					int groupId = reader.ReadInt32(), count = reader.ReadInt32();
-					reader.ReadInt64();
+					reader.ReadInt64();		// pipe grouping and sorting method
 					float trialDiameter = reader.ReadSingle(), groupCost = reader.ReadSingle();
 					string material = new string(reader.ReadChars(reader.ReadInt32()));
 					for (int j = 0; j < count; j++)
