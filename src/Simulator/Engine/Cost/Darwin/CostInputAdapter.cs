@@ -55,8 +55,6 @@ namespace Syrofen.Water.Darwin.Designer.Engine.Cost
 			: base(domainDataSet, runId, scenarioId, true)
 		{
 			UseScenarioDiameters = useScenarioDiameters;
-
-			Water.Darwin.Designer.Engine.Loader.DemandSetItem patternCalculator = new Syrofen.Water.Darwin.Designer.Engine.Loader.DemandSetItem(0, 0.0f);
 	}
 
 		#endregion
