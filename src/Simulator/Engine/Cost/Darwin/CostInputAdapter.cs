@@ -252,8 +252,7 @@ namespace Syrofen.Water.Darwin.Designer.Engine.Cost
 		{
 			get
 			{
-				FrictionMethod frictionMethod = (FrictionMethod)EngineInput.GetCalculationOptionsValue("EpaNetEngine", "FrictionMethod");
-				return frictionMethod;
+				return (FrictionMethod)EngineInput.GetCalculationOptionsValue("EpaNetEngine", "FrictionMethod");
 			}
 		}
 		private string DesignerRunName
@@ -288,8 +287,7 @@ namespace Syrofen.Water.Darwin.Designer.Engine.Cost
 		{
 			get
 			{
-				DesignerRunType runType = (DesignerRunType)EngineInput.GetSupportElementValue(DesignerRunName, "DesignRunType", RunId);
-				return runType;
+				return (DesignerRunType)EngineInput.GetSupportElementValue(DesignerRunName, "DesignRunType", RunId);
 			}
 		}
 		private CostResults CostResults
