@@ -138,12 +138,12 @@ namespace Syrofen.Water.Darwin.Designer.Engine.Cost
 		}
 		private void GetDesignGroupManuallyChosenCosts(ICollectionFieldListManager runPipeGroupsCollection, int collectionIndex, int designGroupId, int optionGroupId)
 		{
-			int designPipeId = GetReferencedValueFromCollection(runPipeGroupsCollection, "RunPipeGroupsCollection_DesignPipeConfigurationID", collectionIndex, ModelingElementType.SupportElement, RunId, MessageKeys.UndefinedPipeConfigurationReferenceNoDiameter, (int)MessageKeys.UndefinedPipeConfigurationReferenceNoDiameter, MessageKeys.InvalidPipeConfigurationReferenceNoDiameter, (int)MessageKeys.InvalidPipeConfigurationReferenceNoDiameter);
-			if (designPipeId > 0)
+			int designPipeConfigurationId = GetReferencedValueFromCollection(runPipeGroupsCollection, "RunPipeGroupsCollection_DesignPipeConfigurationID", collectionIndex, ModelingElementType.SupportElement, RunId, MessageKeys.UndefinedPipeConfigurationReferenceNoDiameter, (int)MessageKeys.UndefinedPipeConfigurationReferenceNoDiameter, MessageKeys.InvalidPipeConfigurationReferenceNoDiameter, (int)MessageKeys.InvalidPipeConfigurationReferenceNoDiameter);
+			if (designPipeConfigurationId > 0)
 			{			
 				//Get the option group's design pipe's data.
-				string materialName = (string)EngineInput.GetSupportElementValue(DesignPipeConfigurationName, "DesignPipeConfiguration_Material", designPipeId);
-				double diameter = (double)EngineInput.GetSupportElementValue(DesignPipeConfigurationName, "DesignPipeConfiguration_Diameter", designPipeId, UnitConversionManager.UnitIndex.Inches);
+				string materialName = (string)EngineInput.GetSupportElementValue(DesignPipeConfigurationName, "DesignPipeConfiguration_Material", designPipeConfigurationId);
+				double diameter = (double)EngineInput.GetSupportElementValue(DesignPipeConfigurationName, "DesignPipeConfiguration_Diameter", designPipeConfigurationId, UnitConversionManager.UnitIndex.Inches);
 
 				//The option group must exist in the option group collection.
 				DesignOptionGroups[optionGroupId].LoadData(Convert.ToSingle(diameter), materialName);
